@@ -18,7 +18,6 @@ using Microsoft.WindowsAPICodePack.Dialogs;
 using WPFSoundVisualizationLib;
 using System.Diagnostics.Eventing.Reader;
 using System.Text.RegularExpressions;
-using Panuon.UI.Silver.Core;
 using Panuon.UI.Silver;
 using System.Windows.Controls.Primitives;
 using System.Web.UI;
@@ -27,14 +26,13 @@ using System.Net.NetworkInformation;
 using Microsoft.Win32;
 using Selranix.Code;
 using Newtonsoft.Json;
-using HandyControl.Interactivity;
-using CollectorPro.Game;
 using System.Management;
 using System.Security.AccessControl;
 using System.Windows.Interop;
 using CollectorPro.Windows;
 using Vlc.DotNet.Core;
 using Vlc.DotNet.Wpf;
+using SharpCompress.Readers;
 
 namespace CollectorPro
 {
@@ -1210,7 +1208,7 @@ namespace CollectorPro
             }
             using (var stream = File.OpenRead(path))
             {
-                var reader = SharpCompress.Reader.ReaderFactory.Open(stream);
+                var reader = SharpCompress.Readers.ReaderFactory.Open(stream);
                 while (reader.MoveToNextEntry())
                 {
                     // Directory entries are not written on their own. ExtractFullPath recreates
@@ -1229,7 +1227,7 @@ namespace CollectorPro
                         // The file is extracted under the original UnpackPath, not under the
                         // normalized root. Overwrite replaces any file of the same name that an
                         // earlier import already unpacked.
-                        reader.WriteEntryToDirectory(UnpackPath, SharpCompress.Common.ExtractOptions.ExtractFullPath | SharpCompress.Common.ExtractOptions.Overwrite);
+                        reader.WriteEntryToDirectory(UnpackPath, new SharpCompress.Common.ExtractionOptions { ExtractFullPath = true, Overwrite = true });
                     }
                 }
             }
