@@ -224,7 +224,7 @@ namespace CollectorPro.Code
 
 
 
-        public void Add_Delete_Revise(string SqlText)
+        public void Add_Delete_Revise(string SqlText, params MySqlParameter[] parameters)
         {
             try
             {
@@ -235,6 +235,7 @@ namespace CollectorPro.Code
                 }
                 // 代码部分 插入/修改/删除等操作
                 MySqlCommand mycmd = new MySqlCommand(SqlText, connection);
+                mycmd.Parameters.AddRange(parameters);
 
                 int sum = mycmd.ExecuteNonQuery();
                 message.DebugOut("受影响行数:" + sum);
