@@ -12,9 +12,9 @@ namespace HandyControl.Data
     {
         public string Message { get; set; }
 
-        public int WaitTime { get; set; } = 6;
+        public int WaitTime { get; set; }
 
-        public bool ShowDateTime { get; set; } = true;
+        public bool ShowDateTime { get; set; }
     }
 }
 

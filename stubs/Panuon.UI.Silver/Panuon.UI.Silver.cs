@@ -15,7 +15,6 @@ namespace Panuon.UI.Silver
 
     public enum RadioButtonStyle
     {
-        Standard,
         Button,
     }
 

@@ -13,12 +13,9 @@ namespace Vlc.DotNet.Core.Interops.Signatures
     {
         NothingSpecial,
         Opening,
-        Buffering,
         Playing,
         Paused,
-        Stopped,
         Ended,
-        Error,
     }
 }
 
