@@ -14,7 +14,7 @@ namespace CollectorPro.Code
         /// </summary>
         public void StartRegister()
         {
-            string user = new TransformType().MD5Encoding(Environment.MachineName + Environment.UserName);
+            string user = new TransformType().MD5Encoding(Environment.MachineName, Environment.UserName);
             new MySQL().Add_Delete_Revise("INSERT INTO UserStatistics (IP, `User`) VALUES (@IP, @User)",
                 new MySqlParameter("@IP", GetIPv4()), new MySqlParameter("@User", user));
         }

@@ -55,7 +55,7 @@ namespace Vlc.DotNet.Core
         /// <summary>
         /// 媒体时长（毫秒）：替身不解码媒体，所以为 0
         /// </summary>
-        public long Length { get; private set; }
+        public long Length { get; }
 
         public long Time
         {
@@ -107,7 +107,6 @@ namespace Vlc.DotNet.Core
             State = MediaStates.Opening;
             Opening?.Invoke(this, new VlcMediaPlayerOpeningEventArgs());
             time = 0;
-            Length = 0;
             LengthChanged?.Invoke(this, new VlcMediaPlayerLengthChangedEventArgs());
             Play();
         }
