@@ -15,7 +15,7 @@ namespace CollectorPro.Code
         public string ToDateTime(int s)
         {
             TimeSpan t = new TimeSpan(0, 0, s);
-            return t.Minutes.ToString().PadLeft(2, '0') + ":" + t.Seconds.ToString().PadLeft(2, '0');
+            return ((int)t.TotalMinutes).ToString().PadLeft(2, '0') + ":" + t.Seconds.ToString().PadLeft(2, '0');
         }
 
         /// <summary>
@@ -46,7 +46,7 @@ namespace CollectorPro.Code
         {
             if (salt == null)
             {
-                return rawPass;
+                return MD5Encoding(rawPass);
             }
 
            return MD5Encoding(rawPass + salt.ToString());
