@@ -326,7 +326,7 @@ namespace CollectorPro.Code
                 #region  判断文件格式
                 FileInfo myFileInfo = new FileInfo(source);
                 string Mbr;
-                if (myFileInfo.Extension.ToLower() == ".avi" || myFileInfo.Extension.ToLower() == ".mpg")
+                if (myFileInfo.Extension.ToLower() == ".avi" || myFileInfo.Extension.ToLower() == ".mpg" || myFileInfo.Extension.ToLower() == ".wmv")
                 {
                     Mbr = "tbc";
                 }

@@ -123,7 +123,8 @@ namespace CollectorPro.Code
             }
             catch (Exception)
             {
-
+                //删除失败也算结束，计时器停下并重新读取大小
+                delok = 1;
                 return false;
             }
         }
