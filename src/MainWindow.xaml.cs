@@ -571,8 +571,8 @@ namespace CollectorPro
                                 {
                                     if (!System.IO.File.Exists(CatchPath))
                                     {
-                                        // ffmpeg is started but not awaited. On a first visit the
-                                        // jpg may not exist yet when the loop below checks for it.
+                                        // CatchImg waits for ffmpeg, so on a first visit the jpg
+                                        // exists, if ffmpeg could make it, when the loop below runs.
                                         CatchImg(PicPath, CatchPath);
                                     }
                                     logo = CatchPath;
@@ -583,11 +583,12 @@ namespace CollectorPro
                                 }
                             }
                             MediaPage.MediaList.ItemTemplate = this.FindResource("VideoDataTemplate") as DataTemplate;
-                            BitmapImage BitImg;
-                            // The loop only exits once the image file exists and decodes. Reading
-                            // the bytes into memory with OnLoad caching keeps the file unlocked
-                            // after decoding, so it can later be replaced or deleted.
-                            while (true)
+                            BitmapImage BitImg = null;
+                            // An image file that is missing or does not decode leaves the item
+                            // without a picture. Reading the bytes into memory with OnLoad caching
+                            // keeps the file unlocked after decoding, so it can later be replaced
+                            // or deleted.
+                            while (System.IO.File.Exists(logo))
                             {
                                 if (System.IO.File.Exists(logo))
                                 {
@@ -606,6 +607,8 @@ namespace CollectorPro
                                     }
                                     catch
                                     {
+                                        BitImg = null;
+                                        break;
                                     }
                                 }
                             }
@@ -635,6 +638,7 @@ namespace CollectorPro
                         // are filled only for files that pass the search and the format filter, so
                         // the row index matches the list position.
                         MediaInfoSave = new string[filesCount, 10];
+                        var Rows = MediaInfoSave;
                         foreach (FileInfo FSys in file)
                         {
                             if (isSearch && !FSys.Name.Contains(SearchBox.Text)) continue;
@@ -658,6 +662,9 @@ namespace CollectorPro
                             // its own copy, so every queued callback sees its own file.
                             this.Dispatcher.BeginInvoke(DispatcherPriority.Background, new Action(() =>
                             {
+                                // Another card, a refresh or a category without cards has replaced
+                                // this listing before the callback ran, so its item is not added.
+                                if (Rows != MediaInfoSave || SelectCardName.Text != CardName) return;
                                 switch (CurrentSelectTree)
                                 {
                                     case "视频素材":
@@ -681,8 +688,8 @@ namespace CollectorPro
                                         {
                                             picpath = "pack://application:,,,/Resources/Images/test.png";
                                         }
-                                        BitmapImage BitImg;
-                                        while (true)
+                                        BitmapImage BitImg = null;
+                                        while (File.Exists(picpath))
                                         {
                                             if (File.Exists(picpath))
                                             {
@@ -700,7 +707,7 @@ namespace CollectorPro
                                                 }
                                                 catch
                                                 {
-                                                    continue;
+                                                    BitImg = null;
                                                 }
                                                 break;
                                             }
@@ -802,9 +809,12 @@ namespace CollectorPro
                 startInfo.WindowStyle = ProcessWindowStyle.Hidden;
                 // ffmpeg writes one image2 frame taken at time zero, with -t 0.001. -y overwrites
                 // an existing jpg. Both paths are wrapped in quotes so paths containing spaces
-                // survive.
+                // survive. Once ffmpeg has exited the jpg is complete, or will not come.
                 startInfo.Arguments = "   -i   " + video + "  -y  -f  image2   -ss " + timepoint + " -t 0.001 " + img + "";
-                Process.Start(startInfo);
+                using (Process p = Process.Start(startInfo))
+                {
+                    p.WaitForExit();
+                }
             }
             catch
             {
@@ -924,9 +934,12 @@ namespace CollectorPro
                 string PathNew = SetPage.CurrentPath + CurrentSelectTree + "\\" + result + "\\";
                 Directory.Move(PathOld, PathNew);
                 Refresh_Click(null, null);
-                // The refresh rebuilds the buttons in sorted order, so the same index may now
-                // point to a different card.
-                CardRadio[button].IsChecked = true;
+                // The refresh rebuilds the buttons in sorted order, so the renamed card is found by
+                // its new name, not by its old index.
+                foreach (RadioButton card in CardRadio)
+                {
+                    if (card != null && card.Content.ToString() == result) card.IsChecked = true;
+                }
             }
         }
 
@@ -977,7 +990,7 @@ namespace CollectorPro
         /// <summary>
         /// This is async void, so GetDrop starts the imports for all dropped paths without waiting
         /// for any of them. Exceptions thrown after the first await are not caught by GetDrop's try
-        /// block.
+        /// block, so the copy, move and unpack report their own.
         /// </summary>
         public async void ImportFile(string DropFullName, bool isRefreshList)
         {
@@ -988,12 +1001,12 @@ namespace CollectorPro
             {
                 message.ShowPopup(DropFullName);
                 message.ShowPopup(CurrentSelectCardPath() + "\\");
-                if (DropFullName == CurrentSelectCardPath() + "\\")
+                if (DropFullName + "\\" == CurrentCopyCardPath())
                 {
                     return;
                 }
 
-                ToEffectList(DropFullName);
+                await ToEffectList(DropFullName);
             }
             else if (File.Exists(DropFullName))
             {
@@ -1020,9 +1033,9 @@ namespace CollectorPro
                     message.ShowMessage("文件已存在！", 1);
                     return;
                 }
-                // The target folder is built from the selected card name. The file itself is saved
-                // under CopyCardName, the card currently under the drag, and the two can differ.
-                var CurrentDirectory = new DirectoryInfo(CurrentSelectCardPath());
+                // The target folder is the card under the drag, CopyCardName, which the file is
+                // saved in and an archive is unpacked in; it can differ from the selected card.
+                var CurrentDirectory = new DirectoryInfo(CurrentCopyCardPath());
                 if (!CurrentDirectory.Exists)
                 {
                     CurrentDirectory.Create();
@@ -1099,50 +1112,60 @@ namespace CollectorPro
                         InsideOutside = "copy";
                     }
                 }
-                switch (InsideOutside)
+                try
                 {
-                    case "copy":
-                        {
-                            CopyProg.Visibility = Visibility.Visible;
-                            // The copy or move runs on a worker thread so the window stays
-                            // responsive. The continuation resumes on the UI thread, which is why
-                            // CopyProg can be hidden directly afterwards.
-                            await Task.Run(() =>
-                            {
-                                CurrentFile.CopyTo(SaveFullName);
-                            });
-                            CopyProg.Visibility = Visibility.Hidden;
-                        }
-                        break;
-                    case "move":
-                        {
-                            CopyProg.Visibility = Visibility.Visible;
-                            await Task.Run(() =>
-                            {
-                                CurrentFile.MoveTo(SaveFullName);
-                            });
-                            CopyProg.Visibility = Visibility.Hidden;
-                        }
-                        break;
-                }
-                // For effect templates the archive has already been copied or moved into the card
-                // folder at this point. It is unpacked into a sibling folder named after the
-                // archive without its extension, and the archive copy is then deleted. The delete
-                // must stay after the await so it never runs while extraction is still reading the
-                // file.
-                if (CurrentSelectTree == "特效模板")
-                {
-                    // For example, "Intro.zip" in card "A" unpacks into "<root>\特效模板\A\Intro".
-                    // Replace removes every occurrence of the extension text, not only the final
-                    // suffix.
-                    string UnpackPath = CurrentDirectory.FullName + "\\" + FileName.Replace(Extension, "");
-                    CopyProg.Visibility = Visibility.Visible;
-                    await Task.Run(() =>//解压
+                    switch (InsideOutside)
                     {
-                        UnpackFile(SaveFullName, UnpackPath);
-                    });
-                    File.Delete(SaveFullName);
+                        case "copy":
+                            {
+                                CopyProg.Visibility = Visibility.Visible;
+                                // The copy or move runs on a worker thread so the window stays
+                                // responsive. The continuation resumes on the UI thread, which is why
+                                // CopyProg can be hidden directly afterwards.
+                                await Task.Run(() =>
+                                {
+                                    CurrentFile.CopyTo(SaveFullName);
+                                });
+                                CopyProg.Visibility = Visibility.Hidden;
+                            }
+                            break;
+                        case "move":
+                            {
+                                CopyProg.Visibility = Visibility.Visible;
+                                await Task.Run(() =>
+                                {
+                                    CurrentFile.MoveTo(SaveFullName);
+                                });
+                                CopyProg.Visibility = Visibility.Hidden;
+                            }
+                            break;
+                    }
+                    // For effect templates the archive has already been copied or moved into the card
+                    // folder at this point. It is unpacked into a sibling folder named after the
+                    // archive without its extension, and the archive copy is then deleted. The delete
+                    // must stay after the await so it never runs while extraction is still reading the
+                    // file.
+                    if (CurrentSelectTree == "特效模板")
+                    {
+                        // For example, "Intro.zip" in card "A" unpacks into "<root>\特效模板\A\Intro".
+                        // Replace removes every occurrence of the extension text, not only the final
+                        // suffix.
+                        string UnpackPath = CurrentDirectory.FullName + "\\" + FileName.Replace(Extension, "");
+                        CopyProg.Visibility = Visibility.Visible;
+                        await Task.Run(() =>//解压
+                        {
+                            UnpackFile(SaveFullName, UnpackPath);
+                        });
+                        File.Delete(SaveFullName);
+                        CopyProg.Visibility = Visibility.Hidden;
+                    }
+                }
+                catch (Exception thing)
+                {
+                    // A locked file, a target that appeared meanwhile or an archive that cannot be
+                    // read stops the import; an archive that was not unpacked stays in the card.
                     CopyProg.Visibility = Visibility.Hidden;
+                    message.ShowMessage(thing.Message, 1);
                 }
             }
             // The list is refreshed only for drops onto the content area. Drops onto another card
@@ -1153,30 +1176,37 @@ namespace CollectorPro
             }
         }
 
-        public async void ToEffectList(string DropFullName)
+        public async Task ToEffectList(string DropFullName)
         {
             DirectoryInfo dir = new DirectoryInfo(DropFullName);
             string srcdir = dir.FullName;
 
-            // The name is checked against the column-1 names of the rows currently listed, which
-            // are the folders of the selected card.
-            if (MediaEx(dir.Name))
+            // The name is checked against the folders of the card that the template is dropped on.
+            if (Directory.Exists(CurrentCopyCardPath() + dir.Name))
             {
                 message.ShowMessage("模板已存在...", 1);
                 return;
             }
-            string desdir = CurrentSelectCardPath();
+            string desdir = CurrentCopyCardPath();
             // An empty dropped folder is ignored.
             if (dir.GetFiles().Length + dir.GetDirectories().Length == 0)
             {
                 return;
             }
             CopyProg.Visibility = Visibility.Visible;
-            await Task.Run(() =>
+            try
             {
-                //方法调用   
-                CopyDirectory(srcdir, desdir);
-            });
+                await Task.Run(() =>
+                {
+                    //方法调用   
+                    CopyDirectory(srcdir, desdir);
+                });
+            }
+            catch (Exception thing)
+            {
+                // A locked file or one that already stands in the card stops the copy.
+                message.ShowMessage(thing.Message, 1);
+            }
             CopyProg.Visibility = Visibility.Hidden;
         }
 
@@ -1583,6 +1613,8 @@ namespace CollectorPro
 
         private void Button_Click_4(object sender, RoutedEventArgs e)
         {
+            // Before any media has been opened there is nothing to take a snapshot of.
+            if (CurrentSourcePath == "") return;
             var FileInf = new FileInfo(CurrentSourcePath);
             var UI = new CommonOpenFileDialog();
             UI.IsFolderPicker = false;
