@@ -65,6 +65,10 @@ namespace CollectorPro.Code
                         break;
                 }
             }
+            finally
+            {
+                connection.Close();// 关闭连接
+            }
         }
 
         public int SelectCount(string SqlText)
@@ -115,6 +119,10 @@ namespace CollectorPro.Code
                 }
                 return -1;
             }
+            finally
+            {
+                connection.Close();// 关闭连接
+            }
 
 
         }
@@ -164,6 +172,10 @@ namespace CollectorPro.Code
                         break;
                 }
                 return false;
+            }
+            finally
+            {
+                connection.Close();// 关闭连接
             }
         }
 
@@ -219,6 +231,10 @@ namespace CollectorPro.Code
                         break;
                 }
                 return default(Struct.UpdateInfo);
+            }
+            finally
+            {
+                connection.Close();// 关闭连接
             }
         }
 
