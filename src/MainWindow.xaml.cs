@@ -48,7 +48,7 @@ namespace CollectorPro
         public SetPage SetPage = new SetPage();
         public AboutPage AboutPage = new AboutPage();
         public Update update = new Update();
-        private Code.TimerKeyer Playtimer = new Code.TimerKeyer();
+        private System.Timers.Timer Playtimer = new System.Timers.Timer();
         public TransformType transformType = new TransformType();
         public FormatConverter FormatConverter = new FormatConverter();
         EveryCode EveryCode = new EveryCode();
