@@ -131,7 +131,6 @@ namespace CollectorPro
 
         private void Player_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            int clicks = e.ClickCount;
         }
 
         private void 进度条_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
@@ -236,7 +235,6 @@ namespace CollectorPro
 
         public void ShowPicture()
         {
-            var source = MediaInfoSave[MediaPage.MediaList.SelectedIndex, 0];
         }
 
         private void OnCompleted(object sender, RoutedEventArgs e)

@@ -163,7 +163,6 @@ namespace CollectorPro.Code
                     string str2;
                     string rese;
                     string sizes;
-                    string bitrate;
                     if (myFileInfo.Extension.ToLower() == ".avi" || myFileInfo.Extension.ToLower() == ".mpg" || myFileInfo.Extension.ToLower() == ".wmv")
                     {
                         Mbr = "tbc";
@@ -294,8 +293,7 @@ namespace CollectorPro.Code
             catch (Exception ex)
             {
                 message.ShowMessage(ex.Message, 1);
-                media = "";
-                return media;
+                return "";
             }
 
         }

@@ -18,7 +18,6 @@ namespace CollectorPro.Code
         //Get删除状态
         private void DelTimer_tick(object sender, EventArgs e)
         {
-            var fileDB = new DirectoryInfo(main.CachePath);
             if (delok == 1)
             {
                 DelTimer.Stop();

@@ -18,7 +18,6 @@ namespace CollectorPro.Code
             string dir = Path.GetDirectoryName(SongPath);
             string file = Path.GetFileName(SongPath);
 
-            FileInfo fi = new FileInfo(SongPath);
             Shell shellObj = new Shell();          //引用COM
             Shell32.Folder Fl = shellObj.NameSpace(dir);    //将COM下的文件夹实例化
             Shell32.FolderItem Fi = Fl.ParseName(file); //工具要解析的文件

@@ -30,7 +30,6 @@ namespace CollectorPro.Code
 
         public DateTime TimeSpanToDateTime(long span)
         {
-            DateTime time = DateTime.MinValue;
             return TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1, 0, 0, 0, 0)).AddSeconds(span);
         }
         #endregion
