@@ -415,9 +415,9 @@ namespace CollectorPro
                 }
                 GetDrop(e, true);
             }
-            catch (Exception abc)
+            catch (Exception ex)
             {
-                message.ShowPopup(abc.Message);
+                message.ShowPopup(ex.Message);
             }
         }
 
@@ -619,11 +619,11 @@ namespace CollectorPro
 
                             n++;
                         }
-                        int abc = MediaPage.MediaList.Items.Count;
-                        if (abc == 0)
+                        int MediaCount = MediaPage.MediaList.Items.Count;
+                        if (MediaCount == 0)
                             CountBadge.Text = "";
                         else
-                            CountBadge.Text = abc.ToString();
+                            CountBadge.Text = MediaCount.ToString();
                     }
                     else
                     {
@@ -742,11 +742,11 @@ namespace CollectorPro
                                         break;
                                 }
 
-                                int abc = MediaPage.MediaList.Items.Count;
-                                if (abc == 0)
+                                int MediaCount = MediaPage.MediaList.Items.Count;
+                                if (MediaCount == 0)
                                     CountBadge.Text = "";
                                 else
-                                    CountBadge.Text = abc.ToString();
+                                    CountBadge.Text = MediaCount.ToString();
                             }));
                         }
                     }

@@ -83,14 +83,14 @@ namespace CollectorPro.Code
                 // 代码部分 插入/修改/删除等操作
                 MySqlCommand cmd = new MySqlCommand(SqlText, connection);
                 MySqlDataReader reader = cmd.ExecuteReader();
-                int NomakersNumber = 0;
+                int count = 0;
                 while (reader.Read()) // Read方法从查询结果中读取一行数据
                 {
-                    NomakersNumber = reader.GetInt32("Count"); //根据表结构与查询结果修改参数
+                    count = reader.GetInt32("Count"); //根据表结构与查询结果修改参数
                 }
                 reader.Close();  // 关闭 Reader
                 connection.Close();// 关闭连接
-                return NomakersNumber;
+                return count;
 
             }
             catch (MySqlException e)
