@@ -84,7 +84,7 @@ namespace CollectorPro
         // 初始化VLC播放器
         private void InitVLCPlayer()
         {
-            // 1. 创建 VLC 播放器实例（指定 VLC 库路径）
+            // 创建 VLC 播放器实例（指定 VLC 库路径）
             vlcControl.SourceProvider.CreatePlayer(new DirectoryInfo(VLCPath));
             Player = vlcControl.SourceProvider.MediaPlayer;
         }
@@ -1593,7 +1593,7 @@ namespace CollectorPro
             string sourceFilePath = finame.FileName;
             if (!string.IsNullOrWhiteSpace(sourceFilePath))
             {
-                // 2. 播放指定路径的文件
+                // 播放指定路径的文件
                 vlcControl.SourceProvider.MediaPlayer.Play(new Uri(sourceFilePath));
             }
         }
