@@ -910,7 +910,7 @@ namespace CollectorPro
                 // Directory.Move is reported as the folder still being in use.
                 if (e.ClickCount == 2)
                 {
-                    ReName((int)but.Tag, name);
+                    ReName(tag, name);
                 }
             }
             catch

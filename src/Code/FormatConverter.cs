@@ -32,7 +32,7 @@ namespace CollectorPro.Code
         /// <returns></returns>
         public static string RevertToTime(double milliSeconds)
         {
-            double seconds = milliSeconds * 1.0 / 1000;
+            double seconds = milliSeconds / 1000;
             double minutes = Math.Floor(seconds / 60);
             string tempMinutes = string.Empty;
             string tempSeconds = string.Empty;

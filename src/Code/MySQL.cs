@@ -295,7 +295,7 @@ namespace CollectorPro.Code
         {
             try
             {
-                return ConfigurationManager.AppSettings[settingName].ToString();
+                return ConfigurationManager.AppSettings[settingName];
             }
             catch
             {
